@@ -25,6 +25,13 @@ public partial class dataentrybwg : System.Web.UI.Page
     protected global::System.Web.UI.WebControls.CompareValidator CompareValidator3;
     protected global::System.Web.UI.WebControls.TextBox txtulbmnthsrvchrgcoll;
     protected global::System.Web.UI.WebControls.CompareValidator CompareValidator4;
+    protected global::System.Web.UI.WebControls.GridView dyngrd_BWG_Data;
+    protected global::System.Web.UI.HtmlControls.HtmlAnchor btn_add;
+    protected global::System.Web.UI.HtmlControls.HtmlButton btn_submit;
+    protected global::System.Web.UI.WebControls.DropDownList ddlSearch;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl divInHouse;
+    protected global::System.Web.UI.WebControls.HiddenField hdnStrIsEdit;
+    protected global::System.Web.UI.WebControls.HiddenField hdnStrEditID;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -113,7 +120,7 @@ public partial class dataentrybwg : System.Web.UI.Page
             
 
         }
-        txt_numwstgen.Text = "";
+        txtNumWasteGen.Text = "";
         txtNmLocBWG.Text = "";
         txtulbmnthsrvchrgcoll.Text = "";
         txtprocsscapaperday.Text = "";
@@ -134,7 +141,7 @@ public partial class dataentrybwg : System.Web.UI.Page
     {
         txtCntrPerName.Text = "";
         txtCntrPerContNo.Text = "";
-          txt_numwstgen.Text = "";
+          txtNumWasteGen.Text = "";
         txtNmLocBWG.Text = "";
          txtulbmnthsrvchrgcoll.Text = "";
         txtprocsscapaperday.Text = "";
@@ -152,7 +159,7 @@ public partial class dataentrybwg : System.Web.UI.Page
          
          txtCntrPerName.Text = dtblDshbd.Rows[0]["CNTR_PRSN_NM"].ToString();
          txtCntrPerContNo.Text = dtblDshbd.Rows[0]["CNTR_PRSN_CNT_NO"].ToString();
-         txt_numwstgen.Text = dtblDshbd.Rows[0]["NUM_WAST_GNRT_PR_DAY"].ToString();
+         txtNumWasteGen.Text = dtblDshbd.Rows[0]["NUM_WAST_GNRT_PR_DAY"].ToString();
          txtNmLocBWG.Text = dtblDshbd.Rows[0]["NM_LOC_BWG"].ToString();
          txtulbmnthsrvchrgcoll.Text = dtblDshbd.Rows[0]["ULB_MNT_SRVC_CHRG_COLCTD"].ToString();
          txtprocsscapaperday.Text = dtblDshbd.Rows[0]["PRCSS_CAP_PR_DAY"].ToString();
@@ -230,7 +237,7 @@ public partial class dataentrybwg : System.Web.UI.Page
         string strOffName, strcdMunic, assignSql,UserName, ContNo, Wetwaste, Drywaste, numwstgen, strnmbwg, inhouse, ulbmsrvchrg, prcsscapperday,msg;
         int procssing_mode;
        
-         numwstgen= txt_numwstgen.Text;
+         numwstgen= txtNumWasteGen.Text;
         strnmbwg =  txtNmLocBWG.Text;
 
 
@@ -319,7 +326,7 @@ public partial class dataentrybwg : System.Web.UI.Page
         fillgrid();
         txtCntrPerName.Text = "";
         txtCntrPerContNo.Text = "";
-        txt_numwstgen.Text = "";
+        txtNumWasteGen.Text = "";
         txtNmLocBWG.Text = "";
         txtulbmnthsrvchrgcoll.Text = "";
         txtprocsscapaperday.Text = "";
