@@ -38,7 +38,6 @@ public partial class dataentrybwg : System.Web.UI.Page
         if (!IsPostBack)
         {
             fillgripOfficeType();
-           dyngrd_BWG_Data.Visible = false;
             fillgrid();
             fillmode();
 
@@ -90,11 +89,11 @@ public partial class dataentrybwg : System.Web.UI.Page
         if (dtOffType.Rows.Count > 0)
         {
             dyngrd_BWG_Data.DataSource = dtOffType;
-            dyngrd_BWG_Data.DataBind();
 
            
 
         }
+            dyngrd_BWG_Data.DataBind();
         
             dyngrd_BWG_Data.Columns[2].Visible = false;
             dyngrd_BWG_Data.Columns[12].Visible = false;
@@ -130,6 +129,7 @@ public partial class dataentrybwg : System.Web.UI.Page
         txtwetwaste.Text = "";
         txtdrywaste.Text = "";
         
+        fillgripOfficeType();
         fillgrid();
 
        

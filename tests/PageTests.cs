@@ -60,4 +60,29 @@ public class PageTests : IClassFixture<Site>
         Assert.Equal("/src/wst_gen_invt_dashboard2.aspx", browser.Post("btn_remove"));
         Assert.Contains("<h2>Dashboard</h2>", browser.Html);
     }
+
+    [Fact]
+    public void GridListsAddedRecord()
+    {
+        Add("Fish Market");
+        Assert.Contains("<td>Fish Market</td>", new Browser(site).Html);
+    }
+
+    [Fact]
+    public void DeleteRemovesLastRecordAndKeepsModes()
+    {
+        Add("Bus Depot", "2");
+        var browser = new Browser(site, "2");
+        browser.Post("dyngrd_BWG_Data", "__EVENTARGUMENT", "Delete$0");
+        Assert.Contains("\"Record Deleted Successfully\"", browser.Html);
+        Assert.DoesNotContain("Bus Depot", browser.Html);
+        Assert.Equal("0", site.Sql("SELECT COUNT(*) FROM T_BWG WHERE NM_LOC_BWG = 'Bus Depot'"));
+    }
+
+    [Fact]
+    public void OtherMunicipalityDoesNotSeeRecord()
+    {
+        Add("Town Hall");
+        Assert.DoesNotContain("Town Hall", new Browser(site, "2").Html);
+    }
 }

@@ -9,35 +9,31 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
-// Copies the built site beside a fresh database, starts it with stubs/start on its own port and stops it after the tests.
+// Copies the built site beside a fresh database and serves it with stubs/start on a port of its own.
 public class Site : IDisposable
 {
-    static readonly string root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
     readonly string dir = Directory.CreateTempSubdirectory("bwg").FullName;
     readonly Process host;
-    public readonly string Url;
+    public readonly string Url = "http://127.0.0.1:" + (20000 + Environment.ProcessId % 20000) + "/";
 
     public Site()
     {
-        int port = 20000 + Environment.ProcessId % 20000;
-        Url = "http://127.0.0.1:" + port + "/";
-        Run("bash", "-c", "cp -r Web.config bin src stubs node_modules '" + dir + "' && mkdir '" + dir + "/App_Data' && cp App_Data/bwg.sql '" + dir + "/App_Data'");
-        host = Process.Start(new ProcessStartInfo("bash", new[] { dir + "/stubs/start", port.ToString() }) { RedirectStandardOutput = true, RedirectStandardError = true });
-        using var http = new HttpClient();
-        for (int i = 0; i < 120; i++)
-        {
-            try { if (http.GetAsync(Url + "stubs/portal.aspx").Result.IsSuccessStatusCode) return; }
-            catch (AggregateException) { }
-            Thread.Sleep(500);
-        }
-        throw new Exception("site did not start");
+        Run("bash", "-c", "cp -r Web.config bin src stubs node_modules \"$0\" && mkdir \"$0/App_Data\" && cp App_Data/bwg.sql \"$0/App_Data\"", dir);
+        host = Process.Start(new ProcessStartInfo("bash", new[] { dir + "/stubs/start", new Uri(Url).Port.ToString() }) { RedirectStandardError = true });
+        for (int i = 0; i < 120 && !Up(); i++) Thread.Sleep(500);
+    }
+
+    bool Up()
+    {
+        try { return new HttpClient().GetAsync(Url + "stubs/portal.aspx").Result.IsSuccessStatusCode; }
+        catch (AggregateException) { return false; }
     }
 
     public string Sql(string query) => Run("sqlite3", dir + "/App_Data/bwg.db", query).Trim();
 
     static string Run(string file, params string[] args)
     {
-        var p = Process.Start(new ProcessStartInfo(file, args) { WorkingDirectory = root, RedirectStandardOutput = true });
+        var p = Process.Start(new ProcessStartInfo(file, args) { WorkingDirectory = AppContext.BaseDirectory + "../../../..", RedirectStandardOutput = true });
         string output = p.StandardOutput.ReadToEnd();
         p.WaitForExit();
         Assert.Equal(0, p.ExitCode);
@@ -51,7 +47,7 @@ public class Site : IDisposable
     }
 }
 
-// A browser's session: keeps cookies, posts the form's fields back with the postback's event target.
+// A browser's session: keeps its cookies and posts the form's fields back, naming the postback's event target.
 public class Browser
 {
     readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
