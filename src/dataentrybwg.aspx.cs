@@ -94,6 +94,10 @@ public partial class dataentrybwg : System.Web.UI.Page
 
         }
             dyngrd_BWG_Data.DataBind();
+            ddlSearch.DataSource = dtOffType;
+            ddlSearch.DataValueField = "CD_BWG";
+            ddlSearch.DataTextField = "NM_LOC_BWG";
+            ddlSearch.DataBind();
         
             dyngrd_BWG_Data.Columns[2].Visible = false;
             dyngrd_BWG_Data.Columns[12].Visible = false;
@@ -123,8 +127,8 @@ public partial class dataentrybwg : System.Web.UI.Page
         txtNmLocBWG.Text = "";
         txtulbmnthsrvchrgcoll.Text = "";
         txtprocsscapaperday.Text = "";
-        ddlinhousemodeofprocss.SelectedItem.Text = "--Select Inhouse Processing Mode--";
-        ddlmodeofprocss.SelectedItem.Text = "--Select Processing Mode--";
+        ddlinhousemodeofprocss.SelectedIndex = 0;
+        ddlmodeofprocss.SelectedIndex = 0;
         
         txtwetwaste.Text = "";
         txtdrywaste.Text = "";
@@ -145,8 +149,8 @@ public partial class dataentrybwg : System.Web.UI.Page
         txtNmLocBWG.Text = "";
          txtulbmnthsrvchrgcoll.Text = "";
         txtprocsscapaperday.Text = "";
-       ddlinhousemodeofprocss.SelectedItem.Text = "--Select Inhouse Processing Mode--";
-       ddlmodeofprocss.SelectedItem.Text = "--Select Processing Mode--";
+       ddlinhousemodeofprocss.SelectedIndex = 0;
+       ddlmodeofprocss.SelectedIndex = 0;
        
         txtwetwaste.Text = "";
         txtdrywaste.Text = "";
@@ -163,12 +167,12 @@ public partial class dataentrybwg : System.Web.UI.Page
          txtNmLocBWG.Text = dtblDshbd.Rows[0]["NM_LOC_BWG"].ToString();
          txtulbmnthsrvchrgcoll.Text = dtblDshbd.Rows[0]["ULB_MNT_SRVC_CHRG_COLCTD"].ToString();
          txtprocsscapaperday.Text = dtblDshbd.Rows[0]["PRCSS_CAP_PR_DAY"].ToString();
-         ddlinhousemodeofprocss.SelectedItem.Text = dtblDshbd.Rows[0]["INHS_M_MODE_OF_PRCSS"].ToString();
-         ddlmodeofprocss.SelectedItem.Text = dtblDshbd.Rows[0]["M_MODE_OF_PRCSS"].ToString();
+         ddlinhousemodeofprocss.SelectedIndex = Convert.ToInt32(dtblDshbd.Rows[0]["INHS_M_MODE_OF_PRCSS"]);
+         ddlmodeofprocss.SelectedIndex = Convert.ToInt32(dtblDshbd.Rows[0]["M_MODE_OF_PRCSS"]);
 
          txtwetwaste.Text = dtblDshbd.Rows[0]["WET_WST_GNRT"].ToString();
          txtdrywaste.Text = dtblDshbd.Rows[0]["DRY_WST_GNRT"].ToString();
-         string mode = dtblDshbd.Rows[0]["M_MODE_OF_PRCSS"].ToString();
+         string mode = ddlmodeofprocss.SelectedItem.Text;
          if (mode == "In House")
          {
              divInHouse.Visible = true;

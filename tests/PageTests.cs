@@ -14,6 +14,14 @@ public class PageTests : IClassFixture<Site>
         return browser;
     }
 
+    Browser Search(string name)
+    {
+        Add(name);
+        var browser = new Browser(site);
+        browser.Post("", "ddlSearch", site.Sql("SELECT CD_BWG FROM T_BWG WHERE NM_LOC_BWG = '" + name + "'"), "btnSearch", "Search");
+        return browser;
+    }
+
     [Fact]
     public void OpensSignedInWithContactAndActiveModes()
     {
@@ -73,10 +81,13 @@ public class PageTests : IClassFixture<Site>
     {
         Add("Bus Depot", "2");
         var browser = new Browser(site, "2");
-        browser.Post("dyngrd_BWG_Data", "__EVENTARGUMENT", "Delete$0");
+        browser.Post("dyngrd_BWG_Data", "__EVENTARGUMENT", "Delete$0", "ddlinhousemodeofprocss", "Composting");
         Assert.Contains("\"Record Deleted Successfully\"", browser.Html);
         Assert.DoesNotContain("Bus Depot", browser.Html);
         Assert.Equal("0", site.Sql("SELECT COUNT(*) FROM T_BWG WHERE NM_LOC_BWG = 'Bus Depot'"));
+        Assert.Equal("--Select Processing Mode--,In House,Through ULB", browser.Options("ddlmodeofprocss"));
+        browser.Post("ddlmodeofprocss", "ddlmodeofprocss", "1");
+        Assert.Equal("--Select Inhouse Processing Mode--,Composting,Bio-methanation,Vermicomposting", browser.Options("ddlinhousemodeofprocss"));
     }
 
     [Fact]
@@ -84,5 +95,24 @@ public class PageTests : IClassFixture<Site>
     {
         Add("Town Hall");
         Assert.DoesNotContain("Town Hall", new Browser(site, "2").Html);
+    }
+
+    [Fact]
+    public void SearchLoadsRecordWithItsModes()
+    {
+        var browser = Search("Bakery Unit");
+        Assert.Equal("Bakery Unit|120|70|Asha|1", string.Join("|", browser.Value("txtNmLocBWG"), browser.Value("txtNumWasteGen"), browser.Value("txtwetwaste"), browser.Value("txtCntrPerName"), browser.Value("hdnStrIsEdit")));
+        Assert.Equal("In House", browser.Selected("ddlmodeofprocss"));
+        Assert.Equal("Composting", browser.Selected("ddlinhousemodeofprocss"));
+        Assert.Contains("id=\"divInHouse\"", browser.Html);
+    }
+
+    [Fact]
+    public void SubmitUpdatesSearchedRecord()
+    {
+        var browser = Search("Cold Storage");
+        browser.Post("btn_submit", "txtNumWasteGen", "130");
+        Assert.Contains("\"Details updated Successfully\"", browser.Html);
+        Assert.Equal("130|1|1", site.Sql("SELECT NUM_WAST_GNRT_PR_DAY, M_MODE_OF_PRCSS, INHS_M_MODE_OF_PRCSS FROM T_BWG WHERE NM_LOC_BWG = 'Cold Storage'"));
     }
 }
