@@ -19,7 +19,7 @@ public class Site : IDisposable
     public Site()
     {
         Run("bash", "-c", "cp -r Web.config bin src stubs node_modules \"$0\" && mkdir \"$0/App_Data\" && cp App_Data/bwg.sql \"$0/App_Data\"", dir);
-        host = Process.Start(new ProcessStartInfo("bash", new[] { dir + "/stubs/start", new Uri(Url).Port.ToString() }) { RedirectStandardError = true });
+        host = Process.Start(new ProcessStartInfo("bash", new[] { dir + "/stubs/start", new Uri(Url).Port.ToString() }));
         for (int i = 0; i < 120 && !Up(); i++) Thread.Sleep(500);
     }
 
