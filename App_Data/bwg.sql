@@ -17,4 +17,4 @@ CREATE TABLE T_BWG (
     fl_delete INTEGER NOT NULL DEFAULT 0
 );
 INSERT INTO M_MUNIC VALUES (1, 'Municipality One'), (2, 'Municipality Two');
-INSERT INTO M_MODE_OF_PRCSS VALUES (1, 'In House', 'TRUE'), (2, 'Through ULB', 'TRUE'), (3, 'Open Dumping', 'FALSE');
+INSERT INTO M_MODE_OF_PRCSS VALUES (1, 'In House', 'TRUE'), (2, 'Open Dumping', 'FALSE'), (3, 'Through ULB', 'TRUE');

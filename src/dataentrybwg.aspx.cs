@@ -168,7 +168,7 @@ public partial class dataentrybwg : System.Web.UI.Page
          txtulbmnthsrvchrgcoll.Text = dtblDshbd.Rows[0]["ULB_MNT_SRVC_CHRG_COLCTD"].ToString();
          txtprocsscapaperday.Text = dtblDshbd.Rows[0]["PRCSS_CAP_PR_DAY"].ToString();
          ddlinhousemodeofprocss.SelectedIndex = Convert.ToInt32(dtblDshbd.Rows[0]["INHS_M_MODE_OF_PRCSS"]);
-         ddlmodeofprocss.SelectedIndex = Convert.ToInt32(dtblDshbd.Rows[0]["M_MODE_OF_PRCSS"]);
+         ddlmodeofprocss.SelectedValue = dtblDshbd.Rows[0]["M_MODE_OF_PRCSS"].ToString();
 
          txtwetwaste.Text = dtblDshbd.Rows[0]["WET_WST_GNRT"].ToString();
          txtdrywaste.Text = dtblDshbd.Rows[0]["DRY_WST_GNRT"].ToString();
@@ -240,12 +240,13 @@ public partial class dataentrybwg : System.Web.UI.Page
         int inhouse_modeprcss;
         string strOffName, strcdMunic, assignSql,UserName, ContNo, Wetwaste, Drywaste, numwstgen, strnmbwg, inhouse, ulbmsrvchrg, prcsscapperday,msg;
         int procssing_mode;
+        bool saved;
        
          numwstgen= txtNumWasteGen.Text;
         strnmbwg =  txtNmLocBWG.Text;
 
 
-       procssing_mode = Convert.ToInt32(ddlmodeofprocss.SelectedIndex);
+       procssing_mode = Convert.ToInt32(ddlmodeofprocss.SelectedValue);
 
        Wetwaste = txtwetwaste.Text;
        Drywaste = txtdrywaste.Text;
@@ -296,10 +297,10 @@ public partial class dataentrybwg : System.Web.UI.Page
 
             dbMngr.ExecuteDataSet(CommandType.Text, returnOffName);
 
-             assignSql = "update T_BWG set CD_MUNIC='" + strcdMunic + "', CNTR_PRSN_NM='" + SqlText(UserName) + "', CNTR_PRSN_CNT_NO ='" + SqlText(ContNo) + "', NUM_WAST_GNRT_PR_DAY='" + SqlText(numwstgen) + "', NM_LOC_BWG='" + SqlText(strnmbwg) + "', INHS_M_MODE_OF_PRCSS = " + inhouse_modeprcss + ", WET_WST_GNRT = '" + SqlText(Wetwaste) + "', DRY_WST_GNRT ='" + SqlText(Drywaste) + "', M_MODE_OF_PRCSS = " + procssing_mode + ", PRCSS_CAP_PR_DAY ='" + SqlText(prcsscapperday) + "', ULB_MNT_SRVC_CHRG_COLCTD ='" + SqlText(ulbmsrvchrg) + "' where CD_BWG = " + SqlNumber(ddlSearch.SelectedValue) + " and CD_MUNIC = " + strcdMunic + "";
+             assignSql = "update T_BWG set CD_MUNIC='" + strcdMunic + "', CNTR_PRSN_NM='" + SqlText(UserName) + "', CNTR_PRSN_CNT_NO ='" + SqlText(ContNo) + "', NUM_WAST_GNRT_PR_DAY='" + SqlText(numwstgen) + "', NM_LOC_BWG='" + SqlText(strnmbwg) + "', INHS_M_MODE_OF_PRCSS = " + inhouse_modeprcss + ", WET_WST_GNRT = '" + SqlText(Wetwaste) + "', DRY_WST_GNRT ='" + SqlText(Drywaste) + "', M_MODE_OF_PRCSS = " + procssing_mode + ", PRCSS_CAP_PR_DAY ='" + SqlText(prcsscapperday) + "', ULB_MNT_SRVC_CHRG_COLCTD ='" + SqlText(ulbmsrvchrg) + "' where CD_BWG = " + SqlNumber(hdnStrEditID.Value) + " and CD_MUNIC = " + strcdMunic + "";
 
               btn_submit.Visible = false;
-               dbMngr.Save(sybevan.CommandType.Text, assignSql);
+               saved = dbMngr.Save(sybevan.CommandType.Text, assignSql);
 
                 dyngrd_BWG_Data.Columns[2].Visible = false;
                 dyngrd_BWG_Data.Columns[12].Visible = false;
@@ -317,7 +318,7 @@ public partial class dataentrybwg : System.Web.UI.Page
          assignSql = "INSERT INTO T_BWG(CD_MUNIC,CNTR_PRSN_NM,CNTR_PRSN_CNT_NO,NUM_WAST_GNRT_PR_DAY, NM_LOC_BWG, INHS_M_MODE_OF_PRCSS, WET_WST_GNRT, DRY_WST_GNRT, M_MODE_OF_PRCSS, PRCSS_CAP_PR_DAY, ULB_MNT_SRVC_CHRG_COLCTD )VALUES (" + strcdMunic + ",'" + SqlText(UserName) + "','" + SqlText(ContNo) + "','" + SqlText(numwstgen) + "','" + SqlText(strnmbwg) + "'," + inhouse_modeprcss + ",'" + SqlText(Wetwaste) + "','" + SqlText(Drywaste) + "'," + procssing_mode + ",'" + SqlText(prcsscapperday) + "','" + SqlText(ulbmsrvchrg) + "' )";
 
           btn_submit.Visible = false;
-        dbMngr.Save(sybevan.CommandType.Text, assignSql);      
+        saved = dbMngr.Save(sybevan.CommandType.Text, assignSql);      
 
                 dyngrd_BWG_Data.Columns[2].Visible = false;
                 dyngrd_BWG_Data.Columns[12].Visible = false;
@@ -342,7 +343,10 @@ public partial class dataentrybwg : System.Web.UI.Page
 
         
 
+        if (saved)
              csCommonUtility.showSweetAlertMessage("BWG MIS Report", "Details " + msg + " Successfully", "success", this);
+        else
+             csCommonUtility.showSweetAlertMessage("BWG MIS Report", "Sorry Cannot save. ", "error", this);
 
 
          }

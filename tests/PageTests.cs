@@ -55,7 +55,7 @@ public class PageTests : IClassFixture<Site>
     {
         var browser = new Browser(site);
         Assert.Contains("id=\"divInHouse\"", browser.Html);
-        browser.Post("ddlmodeofprocss", "ddlmodeofprocss", "2");
+        browser.Post("ddlmodeofprocss", "ddlmodeofprocss", "3");
         Assert.DoesNotContain("id=\"divInHouse\"", browser.Html);
         browser.Post("ddlmodeofprocss", "ddlmodeofprocss", "1");
         Assert.Contains("id=\"divInHouse\"", browser.Html);
@@ -110,9 +110,23 @@ public class PageTests : IClassFixture<Site>
     [Fact]
     public void SubmitUpdatesSearchedRecord()
     {
+        Add("Ice Plant");
         var browser = Search("Cold Storage");
-        browser.Post("btn_submit", "txtNumWasteGen", "130");
+        string code = site.Sql("SELECT CD_BWG FROM T_BWG WHERE NM_LOC_BWG = 'Cold Storage'");
+        browser.Post("btn_submit", "txtNumWasteGen", "130", "ddlmodeofprocss", "3", "ddlSearch", site.Sql("SELECT CD_BWG FROM T_BWG WHERE NM_LOC_BWG = 'Ice Plant'"));
         Assert.Contains("\"Details updated Successfully\"", browser.Html);
-        Assert.Equal("130|1|1", site.Sql("SELECT NUM_WAST_GNRT_PR_DAY, M_MODE_OF_PRCSS, INHS_M_MODE_OF_PRCSS FROM T_BWG WHERE NM_LOC_BWG = 'Cold Storage'"));
+        Assert.Equal("130|3|1", site.Sql("SELECT NUM_WAST_GNRT_PR_DAY, M_MODE_OF_PRCSS, INHS_M_MODE_OF_PRCSS FROM T_BWG WHERE NM_LOC_BWG = 'Cold Storage'"));
+        Assert.Equal("120", site.Sql("SELECT NUM_WAST_GNRT_PR_DAY FROM T_BWG WHERE NM_LOC_BWG = 'Ice Plant'"));
+        browser.Post("", "ddlSearch", code, "btnSearch", "Search");
+        Assert.Equal("Through ULB", browser.Selected("ddlmodeofprocss"));
+    }
+
+    [Fact]
+    public void SubmitOfVanishedRecordReportsFailure()
+    {
+        var browser = Search("Old Kiosk");
+        site.Sql("DELETE FROM T_BWG WHERE NM_LOC_BWG = 'Old Kiosk'");
+        browser.Post("btn_submit");
+        Assert.Contains("\"Sorry Cannot save. \"", browser.Html);
     }
 }
