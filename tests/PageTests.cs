@@ -14,11 +14,13 @@ public class PageTests : IClassFixture<Site>
         return browser;
     }
 
+    string Code(string name) => site.Sql("SELECT CD_BWG FROM T_BWG WHERE NM_LOC_BWG = '" + name + "'");
+
     Browser Search(string name)
     {
         Add(name);
         var browser = new Browser(site);
-        browser.Post("", "ddlSearch", site.Sql("SELECT CD_BWG FROM T_BWG WHERE NM_LOC_BWG = '" + name + "'"), "btnSearch", "Search");
+        browser.Post("", "ddlSearch", Code(name), "btnSearch", "Search");
         return browser;
     }
 
@@ -112,12 +114,11 @@ public class PageTests : IClassFixture<Site>
     {
         Add("Ice Plant");
         var browser = Search("Cold Storage");
-        string code = site.Sql("SELECT CD_BWG FROM T_BWG WHERE NM_LOC_BWG = 'Cold Storage'");
-        browser.Post("btn_submit", "txtNumWasteGen", "130", "ddlmodeofprocss", "3", "ddlSearch", site.Sql("SELECT CD_BWG FROM T_BWG WHERE NM_LOC_BWG = 'Ice Plant'"));
+        browser.Post("btn_submit", "txtNumWasteGen", "130", "ddlmodeofprocss", "3", "ddlSearch", Code("Ice Plant"));
         Assert.Contains("\"Details updated Successfully\"", browser.Html);
         Assert.Equal("130|3|1", site.Sql("SELECT NUM_WAST_GNRT_PR_DAY, M_MODE_OF_PRCSS, INHS_M_MODE_OF_PRCSS FROM T_BWG WHERE NM_LOC_BWG = 'Cold Storage'"));
         Assert.Equal("120", site.Sql("SELECT NUM_WAST_GNRT_PR_DAY FROM T_BWG WHERE NM_LOC_BWG = 'Ice Plant'"));
-        browser.Post("", "ddlSearch", code, "btnSearch", "Search");
+        browser.Post("", "ddlSearch", Code("Cold Storage"), "btnSearch", "Search");
         Assert.Equal("Through ULB", browser.Selected("ddlmodeofprocss"));
     }
 
