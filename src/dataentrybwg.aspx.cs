@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
-using System.Web.UI.WebControls;
 
 
 namespace sybevan
@@ -107,7 +106,6 @@ public partial class dataentrybwg : System.Web.UI.Page
  
     protected void dyngrd_BWG_Data_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
-        Label id = (Label)dyngrd_BWG_Data.Rows[e.RowIndex].FindControl("lblprsn_id");
         Label cdid = (Label)dyngrd_BWG_Data.Rows[e.RowIndex].FindControl("lblcdprsnid");
         sybevan.DBManager dbMngr = new sybevan.DBManager();
         string SQL = "DELETE FROM T_BWG WHERE CD_BWG = " + SqlNumber(cdid.Text) + " and CD_MUNIC = " + Session["MunicipalityId"].ToString() + ""; 
@@ -232,13 +230,11 @@ public partial class dataentrybwg : System.Web.UI.Page
 
 
 
-        DataTable dtFill;
-
         sybevan.DBManager dbMngr = new sybevan.DBManager();
 
 
         int inhouse_modeprcss;
-        string strOffName, strcdMunic, assignSql,UserName, ContNo, Wetwaste, Drywaste, numwstgen, strnmbwg, inhouse, ulbmsrvchrg, prcsscapperday,msg;
+        string strOffName, strcdMunic, assignSql,UserName, ContNo, Wetwaste, Drywaste, numwstgen, strnmbwg, ulbmsrvchrg, prcsscapperday,msg;
         int procssing_mode;
         bool saved;
        
