@@ -170,8 +170,7 @@ public partial class dataentrybwg : System.Web.UI.Page
 
          txtwetwaste.Text = dtblDshbd.Rows[0]["WET_WST_GNRT"].ToString();
          txtdrywaste.Text = dtblDshbd.Rows[0]["DRY_WST_GNRT"].ToString();
-         string mode = ddlmodeofprocss.SelectedItem.Text;
-         if (mode == "In House")
+         if (ddlmodeofprocss.SelectedItem.Text == "In House")
          {
              divInHouse.Visible = true;
 
@@ -280,7 +279,7 @@ public partial class dataentrybwg : System.Web.UI.Page
             prcsscapperday = "0";
         }
 
-        inhouse_modeprcss = Convert.ToInt32(ddlinhousemodeofprocss.SelectedIndex);
+        inhouse_modeprcss = ddlinhousemodeofprocss.SelectedIndex;
         strOffName = Session["MunicipalityName"].ToString();
         strcdMunic = Session["MunicipalityId"].ToString();
 
