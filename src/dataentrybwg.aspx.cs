@@ -36,8 +36,8 @@ public partial class dataentrybwg : System.Web.UI.Page
     {
         if (!IsPostBack)
         {
-            fillgripOfficeType();
-            fillgrid();
+            fillBWGGrid();
+            showAddButton();
             fillmode();
 
             ddlmodeofprocss.SelectedIndex = 1;
@@ -58,7 +58,7 @@ public partial class dataentrybwg : System.Web.UI.Page
     }
 
 
-    private void fillgrid()
+    private void showAddButton()
     {
      
             DataTable dtEnt = (DataTable)dyngrd_BWG_Data.DataSource;
@@ -78,22 +78,22 @@ public partial class dataentrybwg : System.Web.UI.Page
 
     }
    
-    private void fillgripOfficeType()
+    private void fillBWGGrid()
     {
       
 
         sybevan.DBManager dbMngrM = new sybevan.DBManager();
        
-            DataTable dtOffType = dbMngrM.ExecuteDataSet(CommandType.Text, " SELECT     M_MUNIC.NmMunic, T_BWG.CD_BWG, T_BWG.NM_LOC_BWG,T_BWG.NUM_WAST_GNRT_PR_DAY, T_BWG.WET_WST_GNRT, T_BWG.DRY_WST_GNRT, T_BWG.CNTR_PRSN_NM, T_BWG.CNTR_PRSN_CNT_NO, T_BWG.M_MODE_OF_PRCSS, T_BWG.INHS_M_MODE_OF_PRCSS, T_BWG.PRCSS_CAP_PR_DAY as PRCSS_CAP_PR_DAY, T_BWG.ULB_MNT_SRVC_CHRG_COLCTD, M_MUNIC.CdMunic, T_BWG.ID FROM T_BWG INNER JOIN  M_MUNIC ON T_BWG.CD_MUNIC = M_MUNIC.CdMunic where T_BWG.fl_delete=0 and T_BWG.CD_MUNIC = " + Session["MunicipalityId"].ToString() + " order by ID DESC");
-        if (dtOffType.Rows.Count > 0)
+            DataTable dtBWG = dbMngrM.ExecuteDataSet(CommandType.Text, " SELECT     M_MUNIC.NmMunic, T_BWG.CD_BWG, T_BWG.NM_LOC_BWG,T_BWG.NUM_WAST_GNRT_PR_DAY, T_BWG.WET_WST_GNRT, T_BWG.DRY_WST_GNRT, T_BWG.CNTR_PRSN_NM, T_BWG.CNTR_PRSN_CNT_NO, T_BWG.M_MODE_OF_PRCSS, T_BWG.INHS_M_MODE_OF_PRCSS, T_BWG.PRCSS_CAP_PR_DAY as PRCSS_CAP_PR_DAY, T_BWG.ULB_MNT_SRVC_CHRG_COLCTD, M_MUNIC.CdMunic, T_BWG.ID FROM T_BWG INNER JOIN  M_MUNIC ON T_BWG.CD_MUNIC = M_MUNIC.CdMunic where T_BWG.fl_delete=0 and T_BWG.CD_MUNIC = " + Session["MunicipalityId"].ToString() + " order by ID DESC");
+        if (dtBWG.Rows.Count > 0)
         {
-            dyngrd_BWG_Data.DataSource = dtOffType;
+            dyngrd_BWG_Data.DataSource = dtBWG;
 
            
 
         }
             dyngrd_BWG_Data.DataBind();
-            ddlSearch.DataSource = dtOffType;
+            ddlSearch.DataSource = dtBWG;
             ddlSearch.DataValueField = "CD_BWG";
             ddlSearch.DataTextField = "NM_LOC_BWG";
             ddlSearch.DataBind();
@@ -131,8 +131,8 @@ public partial class dataentrybwg : System.Web.UI.Page
         txtwetwaste.Text = "";
         txtdrywaste.Text = "";
         
-        fillgripOfficeType();
-        fillgrid();
+        fillBWGGrid();
+        showAddButton();
 
        
 
@@ -233,7 +233,7 @@ public partial class dataentrybwg : System.Web.UI.Page
 
 
         int inhouse_modeprcss;
-        string strOffName, strcdMunic, assignSql,UserName, ContNo, Wetwaste, Drywaste, numwstgen, strnmbwg, ulbmsrvchrg, prcsscapperday,msg;
+        string strMunicName, strcdMunic, assignSql,UserName, ContNo, Wetwaste, Drywaste, numwstgen, strnmbwg, ulbmsrvchrg, prcsscapperday,msg;
         int procssing_mode;
         bool saved;
        
@@ -280,7 +280,7 @@ public partial class dataentrybwg : System.Web.UI.Page
         }
 
         inhouse_modeprcss = ddlinhousemodeofprocss.SelectedIndex;
-        strOffName = Session["MunicipalityName"].ToString();
+        strMunicName = Session["MunicipalityName"].ToString();
         strcdMunic = Session["MunicipalityId"].ToString();
 
         if (hdnStrIsEdit.Value == "1")
@@ -288,9 +288,9 @@ public partial class dataentrybwg : System.Web.UI.Page
             msg = "updated";
            
 
-            string returnOffName = "select M_MUNIC.NmMunic from M_MUNIC where CdMunic = '" + strcdMunic + "'";
+            string returnMunicName = "select M_MUNIC.NmMunic from M_MUNIC where CdMunic = '" + strcdMunic + "'";
 
-            dbMngr.ExecuteDataSet(CommandType.Text, returnOffName);
+            dbMngr.ExecuteDataSet(CommandType.Text, returnMunicName);
 
              assignSql = "update T_BWG set CD_MUNIC='" + strcdMunic + "', CNTR_PRSN_NM='" + SqlText(UserName) + "', CNTR_PRSN_CNT_NO ='" + SqlText(ContNo) + "', NUM_WAST_GNRT_PR_DAY='" + SqlText(numwstgen) + "', NM_LOC_BWG='" + SqlText(strnmbwg) + "', INHS_M_MODE_OF_PRCSS = " + inhouse_modeprcss + ", WET_WST_GNRT = '" + SqlText(Wetwaste) + "', DRY_WST_GNRT ='" + SqlText(Drywaste) + "', M_MODE_OF_PRCSS = " + procssing_mode + ", PRCSS_CAP_PR_DAY ='" + SqlText(prcsscapperday) + "', ULB_MNT_SRVC_CHRG_COLCTD ='" + SqlText(ulbmsrvchrg) + "' where CD_BWG = " + SqlNumber(hdnStrEditID.Value) + " and CD_MUNIC = " + strcdMunic + "";
 
@@ -322,8 +322,8 @@ public partial class dataentrybwg : System.Web.UI.Page
         }
        
 
-        fillgripOfficeType();
-        fillgrid();
+        fillBWGGrid();
+        showAddButton();
         txtCntrPerName.Text = "";
         txtCntrPerContNo.Text = "";
         txtNumWasteGen.Text = "";
